@@ -1,0 +1,38 @@
+using UnityEngine;
+
+namespace LorreVia.Platform
+{
+    public abstract class View : MonoBehaviour
+    {
+        public GameObject _PanelObject;
+
+        protected object mTempViewData = null;
+
+        private float timeConter = 0.0f;
+
+        public abstract void SetViewData(params object[] dataList);
+
+        public abstract void Reset();
+
+        public abstract void OnActivate(object viewData = null);
+
+        public abstract void OnDeActivate();
+
+        public virtual void Activate(object viewData = null)
+        {
+            _PanelObject.SetActive(true);
+            OnActivate(viewData);
+        }
+
+        public virtual void DeActivate(View viewToAcctivate = null, object viewData = null)
+        {
+            _PanelObject.SetActive(false);
+            if (viewToAcctivate != null)
+            {
+                viewToAcctivate.Activate(viewData);
+            }
+
+            OnDeActivate();
+        }
+    }
+}
