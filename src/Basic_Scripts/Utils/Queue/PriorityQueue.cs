@@ -504,7 +504,7 @@ namespace LorreVia.Utils.Queue
                 if (kvp.Value.Count > 0)
                 {
                     int n = kvp.Value.Count - 1;
-                    for (; n == 0; )
+                    for (; n >= 0; )
                     {
                         key = kvp.Value[n];
                         break;

@@ -1,0 +1,10 @@
+namespace LorreVia.Platform.UI
+{
+    public interface IMultiSelectListItem<T>
+    {
+    }
+
+    public interface IMultiSelectListView<T>
+    {
+    }
+}

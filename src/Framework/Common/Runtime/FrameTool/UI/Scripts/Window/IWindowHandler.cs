@@ -1,0 +1,11 @@
+namespace LorreVia.Platform.UI
+{
+    public interface IWindowHandler<ACTION>
+    {
+        void OnWindowShow();
+
+        void OnWindowHide(ACTION action);
+
+        void OnWindowAction(ACTION action);
+    }
+}

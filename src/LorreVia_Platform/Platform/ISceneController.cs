@@ -1,0 +1,6 @@
+namespace LorreVia.Platform
+{
+    public interface ISceneController
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace LorreVia.Platform.UI
+{
+    public interface IRadioListItem<T>
+    {
+    }
+
+    public interface IRadioListView<T>
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace LorreVia.Platform.UI
+{
+    public enum TextCasing
+    {
+        None,
+        UpperCase,
+        LowerCase,
+        TitleCase
+    }
+}
