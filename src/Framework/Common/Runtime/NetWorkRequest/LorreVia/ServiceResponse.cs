@@ -71,6 +71,7 @@ namespace LorreVia.Networking
             return new ServiceResponse()
             {
                 status = Status.Failed,
+                isValid = false,
                 error = string.IsNullOrEmpty(error) ? "Invalid Response" : error
             };
         }
