@@ -10,22 +10,25 @@ namespace LorreVia.Platform
 
         private View mViewToActivate;
 
+        private object mViewData;
+
         public override void DeActivate(View viewToActivate = null, object viewData = null)
         {
             if (_Animator == null)
             {
-                base.DeActivate(viewToActivate);
+                base.DeActivate(viewToActivate, viewData);
             }
             else
             {
                 mViewToActivate = viewToActivate;
+                mViewData = viewData;
                 _Animator.SetTrigger(DEACTIVATE_TRIGGER);
             }
         }
 
         public void OnDisableAnimationCompleted()
         {
-            base.DeActivate(mViewToActivate);
+            base.DeActivate(mViewToActivate, mViewData);
         }
     }
 }
