@@ -37,6 +37,7 @@ namespace LorreVia.Tests
         public AutoCompleteTests()
         {
             mSuggestions = new GameObject("Suggestions");
+            mSuggestions.SetActive(false);
             mLoading = new GameObject("Loading");
             var go = new GameObject("City");
             go.SetActive(false);
@@ -70,6 +71,19 @@ namespace LorreVia.Tests
             Assert.Equal(0, mField._List._ItemsPanel.transform.childCount);
             mField.OnClickEdit();
             Assert.Equal((true, false), (mField._AllowEditing, mField._EditButton._Button.gameObject.activeSelf));
+        }
+
+        [Fact]
+        public void J22_ResetStopsTheLookupAndClearsTheField()
+        {
+            mField.Fill("Par");
+            mField.Reset();
+            Assert.Equal("", mField.GetText());
+            mField.OnValueUpdated("Lon");
+            mField.Reset();
+            EngineHost.Step(3);
+            Assert.False(mSuggestions.activeSelf);
+            Assert.Equal(0, mField._List._ItemsPanel.transform.childCount);
         }
 
         [Fact]

@@ -21,6 +21,7 @@ namespace LorreVia.Tests
         private readonly HttpListener mListener = new HttpListener();
         public readonly int Port = FreePort();
         public string LastRequest;
+        public int Answered;
         public Func<HttpListenerResponse, string> Answer = response => "{\"status\":\"Success\"}";
         public byte[] Bytes;
 
@@ -52,6 +53,7 @@ namespace LorreVia.Tests
                 byte[] answer = Bytes ?? Encoding.UTF8.GetBytes(Answer(context.Response));
                 context.Response.OutputStream.Write(answer);
                 context.Response.Close();
+                Answered++;
             }
         }
 
@@ -209,7 +211,8 @@ namespace LorreVia.Tests
 
             mServer.Bytes = Encoding.UTF8.GetBytes("not an image");
             loader.LoadAsset("http://127.0.0.1:" + mServer.Port + "/broken.png");
-            EngineHost.RunUntil(() => false, 500);
+            Assert.True(EngineHost.RunUntil(() => mServer.Answered == 2));
+            EngineHost.RunUntil(() => false, 200);
             Assert.Contains("broken", mServer.LastRequest);
             Assert.Null(loader._ImageComponent.texture);
             Assert.True(indicator.activeSelf);

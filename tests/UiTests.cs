@@ -263,6 +263,14 @@ namespace LorreVia.Tests
             Assert.Equal((true, "Red"), (window.IsValidInput, window.GetSelection()));
             window.OnDropDownItemSelected(0);
             Assert.Equal((false, ""), (window.IsValidInput, window.GetSelection()));
+
+            CustomSingleSelectionWindow<int> single = Make<CustomSingleSelectionWindow<int>>();
+            single._DropDown = single.gameObject.AddComponent<Dropdown>();
+            single.FillList("Quantity", new List<int>() { 10, 20 });
+            Assert.Equal(new[] { "Quantity", "10", "20" }, single._DropDown.options.Select(x => x.text));
+            Assert.Equal((false, 0), (single.IsValidInput, single.GetSelection()));
+            single.OnDropDownItemSelected(2);
+            Assert.Equal((true, 20), (single.IsValidInput, single.GetSelection()));
         }
 
         [Fact]

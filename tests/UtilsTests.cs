@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Text;
 using LorreVia.Platform.UI;
 using LorreVia.Utils;
 using LorreVia.Utils.Dictionary;
@@ -193,6 +194,34 @@ namespace LorreVia.Tests
             Assert.Equal(("caf\u00e9", 3), (parsed.Title, parsed.Pages));
             Assert.Null(BDUtils.SerializeXMLToString<Note>(null));
             Assert.Throws<InvalidOperationException>(() => BDUtils.ParseXML<Note>("<Note><Title>open"));
+        }
+
+        [Fact]
+        public void J9_FilesAreWrittenAndRead()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            string log = Path.Combine(dir, "app.log");
+            Assert.True(BDUtils.WriteAllBytes(Encoding.UTF8.GetBytes("first"), log));
+            Assert.False(BDUtils.WriteAllBytes(new byte[0], log));
+            Assert.False(BDUtils.IsFileExist(log));
+            Assert.True(BDUtils.Write(log, "one;"));
+            Assert.True(BDUtils.Write(log, "two;"));
+            Assert.Equal("one;two;", BDUtils.ReadFileFromPersistant(log));
+            Assert.True(BDUtils.Write(log, "three", true));
+            Assert.True(BDUtils.IsFileExist(log));
+            Assert.Equal("three", BDUtils.ReadFileFromPersistant(log));
+            Assert.False(BDUtils.Write(log, ""));
+            Assert.Null(BDUtils.ReadFileFromPersistant(""));
+
+            EngineHost.RegisterResource("Texts/terms", new TextAsset("Be kind."));
+            Assert.Equal("Be kind.", BDUtils.ReadFile("Texts/terms"));
+            Assert.Equal("", BDUtils.ReadFile("Texts/none"));
+
+            string image = Path.Combine(dir, "logo.png");
+            File.WriteAllBytes(image, Png(48, 16));
+            Sprite sprite = BDUtils.ReadImageFromFile(image);
+            Assert.Equal((48f, 16f), (sprite.rect.width, sprite.rect.height));
+            Assert.Null(BDUtils.ReadImageFromFile(Path.Combine(dir, "none.png")));
         }
 
         [Fact]

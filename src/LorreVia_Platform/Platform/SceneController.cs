@@ -18,6 +18,7 @@ namespace LorreVia.Platform
 		
         void Start()
         {
+            Instance = this;
             SetScreenOrientation();
             OnStart();
         }

@@ -98,7 +98,10 @@ namespace LorreVia.Platform.UI
 
         public override void Reset()
         {
-            mActiveProcess.StopProcess();
+            if (mActiveProcess != null)
+            {
+                mActiveProcess.StopProcess();
+            }
             mActiveProcess = null;
 
             if (SuggisionsListView != null)

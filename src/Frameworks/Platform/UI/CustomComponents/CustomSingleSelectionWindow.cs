@@ -28,6 +28,12 @@ namespace LorreVia.Platform.UI
             if (_DropDown != null)
             {
                 mItems = options;
+                _DropDown.options = new List<Dropdown.OptionData>() { new Dropdown.OptionData() { text = defaultText } };
+
+                foreach (T item in options)
+                {
+                    _DropDown.options.Add(new Dropdown.OptionData() { text = item.ToString() });
+                }
             }
         }
 
@@ -40,7 +46,7 @@ namespace LorreVia.Platform.UI
         {
             if (mSelectedIndex > 0)
             {
-                return mItems[mSelectedIndex];
+                return mItems[mSelectedIndex - 1];
             }
 
             return default(T);

@@ -27,7 +27,7 @@ namespace LorreVia.Utils
 
         public static bool IsFileExist(string filePath)
         {
-                return true;
+            return File.Exists(filePath);
         }
 
         public static bool Write(string file, string log, bool overWrite = false)
@@ -35,6 +35,10 @@ namespace LorreVia.Utils
             if (!(file != null && file.Length > 0 && log != null && log.Length > 0))
                 return false;
 
+            if (overWrite)
+                File.WriteAllText(file, log);
+            else
+                File.AppendAllText(file, log);
             return true;
         }
 
