@@ -83,16 +83,7 @@ namespace LorreVia.Tests
         public override void OnWindowShow() => Heard.Add("shown");
     }
 
-    public class PageView : View
-    {
-        public List<string> Calls = new List<string>();
-        public override void SetViewData(params object[] dataList) { }
-        public override void Reset() { }
-        public override void OnActivate(object viewData = null) => Calls.Add("on " + viewData);
-        public override void OnDeActivate() => Calls.Add("off");
-    }
-
-    public class FadingView : AnimatedView
+    public class PageView : AnimatedView
     {
         public List<string> Calls = new List<string>();
         public override void SetViewData(params object[] dataList) { }
@@ -424,7 +415,7 @@ namespace LorreVia.Tests
         {
             PageView home = Make<PageView>();
             home._PanelObject = new GameObject("Home");
-            FadingView next = Make<FadingView>();
+            PageView next = Make<PageView>();
             next._PanelObject = new GameObject("Next");
             next._PanelObject.SetActive(false);
             home.DeActivate(next, "cart");

@@ -23,8 +23,8 @@ namespace UnityEngine
         internal static string sPendingScene;
         private static int sFrame;
 
-        /// <summary>Seconds of game time the stepped frames have taken.</summary>
-        public static float Time { get; private set; }
+        // Seconds of game time that the stepped frames have taken.
+        private static float Time;
 
         /// <summary>True once Application.Quit() was called.</summary>
         public static bool QuitRequested { get; internal set; }

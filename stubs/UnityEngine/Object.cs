@@ -98,7 +98,7 @@ namespace UnityEngine
                 foreach (FieldInfo field in type.GetFields(BindingFlags.Instance | BindingFlags.Public |
                                                            BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
-                    if (!field.IsInitOnly && !field.Attributes.HasFlag(FieldAttributes.NotSerialized) &&
+                    if (!field.IsInitOnly && !field.IsDefined(typeof(NonSerializedAttribute)) &&
                         (field.IsPublic || field.IsDefined(typeof(SerializeField))))
                     {
                         object value = CopyValue(field.GetValue(from), map);

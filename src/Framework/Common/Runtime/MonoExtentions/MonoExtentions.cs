@@ -38,33 +38,27 @@ namespace LorreVia.MonoExtentions
 
         private IEnumerator Run(IEnumerator routine)
         {
-            while (!mIsStopped)
+            while (!mIsStopped && MoveNext(routine))
             {
-                try
+                if (routine.Current is T)
                 {
-                    if (!routine.MoveNext())
-                    {
-                        mIsStopped = true;
-                    }
+                    mValue = (T)routine.Current;
+                    yield break;
                 }
-                catch (Exception e)
-                {
-                    Exception = e;
-                    mIsStopped = true;
-                }
+                yield return routine.Current;
+            }
+        }
 
-                if (!mIsStopped)
-                {
-                    if (routine.Current is T)
-                    {
-                        mValue = (T)routine.Current;
-                        mIsStopped = true;
-                    }
-                    else
-                    {
-                        yield return routine.Current;
-                    }
-                }
+        private bool MoveNext(IEnumerator routine)
+        {
+            try
+            {
+                return routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                Exception = e;
+                return false;
             }
         }
     }
