@@ -28,6 +28,8 @@ namespace LorreVia.Tests
             Assert.Equal(new KeyValuePair<short, short>(3, 4), ParingFuncion.Decode(32));
             Assert.Equal(new KeyValuePair<short, short>(0, 0), ParingFuncion.Decode(ParingFuncion.Encode(0, 0)));
             Assert.Equal(new KeyValuePair<short, short>(180, 7), ParingFuncion.Decode(ParingFuncion.Encode(180, 7)));
+            Assert.Equal(new KeyValuePair<short, short>(20000, 5000), ParingFuncion.Decode(ParingFuncion.Encode(20000, 5000)));
+            Assert.Equal(new KeyValuePair<short, short>(32767, 32767), ParingFuncion.Decode(ParingFuncion.Encode(32767, 32767)));
         }
 
         [Fact]
@@ -37,7 +39,8 @@ namespace LorreVia.Tests
             Assert.True(dict.Add("apple", "fruit"));
             Assert.False(dict.Add("apple", "fruit"));
             Assert.True(dict.Add("tomato", "fruit", "vegetable"));
-            Assert.Equal(new[] { "apple" }, dict.GetData("fruit"));
+            Assert.Equal(new[] { "apple", "tomato" }, dict.GetData("fruit"));
+            Assert.Null(dict.GetData("veg"));
             Assert.Equal(new[] { "tomato" }, dict.GetData("vegetable"));
             Assert.Null(dict.GetData("meat"));
             Assert.Equal(2, dict.Count);
@@ -45,6 +48,9 @@ namespace LorreVia.Tests
             Assert.True(dict.Remove("tomato"));
             Assert.False(dict.ContainsValue("tomato"));
             Assert.False(dict.Remove("tomato"));
+            dict.Add("apple", "red");
+            Assert.True(dict.Remove("apple"));
+            Assert.False(dict.ContainsValue("apple"));
             dict.Clear();
             Assert.Equal(0, dict.Count);
             Assert.Equal("a|b|c", MultiCategoryDictionary.GenerateCategoryString("a", "b", "c"));
@@ -78,6 +84,7 @@ namespace LorreVia.Tests
             Assert.Equal(1, queue.Count);
             queue.Clear();
             Assert.Equal(0, queue.Count);
+            Assert.All(new object[] { queue.GetHighPriorityItem(), queue.GetLowPriorityItem(), queue.GetHighPriorityItems(), queue.GetLowPriorityItems() }, Assert.Null);
         }
 
         [Fact]
@@ -102,6 +109,10 @@ namespace LorreVia.Tests
             Assert.False(queue.RemoveAllItemsOf(9));
             Assert.Equal(1, queue.Count);
             Assert.Null(new PriorityQueue().GetLowPriorityItem());
+            Assert.True(queue.Add(0, "zero", 0) && queue.Add(-1, "minus", 20));
+            Assert.Equal(("zero", "minus"), (queue.GetHighPriorityItem(), queue.GetLowPriorityItem()));
+            Assert.True(queue.RemoveAllItemsOf(0) && queue.RemoveAllItemsOf(1) && queue.RemoveAllItemsOf(20));
+            Assert.All(new object[] { queue.GetHighPriorityItem(), queue.GetLowPriorityItem(), queue.GetHighPriorityItems(), queue.GetLowPriorityItems() }, Assert.Null);
         }
 
         [Fact]
@@ -113,8 +124,7 @@ namespace LorreVia.Tests
             stack.EnableHandler(2, "second", 1, (visible, active) => states.Add("second " + visible));
             Assert.Equal(2, stack.Count);
             Assert.Equal("second", stack.Peek());
-            Assert.Contains("first True", states);
-            Assert.Contains("second False", states);
+            Assert.Equal(new[] { "first True", "first False", "second True" }, states);
             stack.DisableHandler(2);
             Assert.Equal(1, stack.Count);
             Assert.Equal("first", stack.Peek());
@@ -125,6 +135,12 @@ namespace LorreVia.Tests
             Assert.False(stack.RemoveHandler(1));
             Assert.Null(stack.Pop());
             Assert.Null(stack.Peek());
+            stack.EnableHandler(5, "top", 9, null);
+            stack.EnableHandler(6, "under", 0, null);
+            Assert.Equal("top", stack.Peek());
+            stack.RemoveHandler(5);
+            stack.EnableHandler(7, "new", 0, null);
+            Assert.Equal("new", stack.Peek());
         }
 
         [Fact]
@@ -139,7 +155,7 @@ namespace LorreVia.Tests
             Assert.Equal("1,234.50", BDUtils.ConvertWesternWithTwodigitDecimal(1234.5));
             Assert.Equal("1234.50", BDUtils.ConvertWesternWithTwodigitDecimalOptional(1234.5));
             Assert.Equal("1.50K", BDUtils.ConvertLargeNumberToMetrics(1500));
-            Assert.Equal("2M", BDUtils.ConvertLargeNumberToMetrics(2000000));
+            Assert.Equal("2M", BDUtils.ConvertLargeNumberToMetrics(1999999));
             Assert.Equal("3.25B", BDUtils.ConvertLargeNumberToMetrics(3250000000));
             Assert.Equal("999", BDUtils.ConvertLargeNumberToMetrics(999));
             Assert.Equal("0", BDUtils.ConvertLargeNumberToMetrics(-5));
@@ -160,7 +176,19 @@ namespace LorreVia.Tests
         public void J7_DatesAndTimesAreCompared()
         {
             DateTime epoch = new DateTime(1970, 1, 1);
-            Assert.Equal(1500, BDUtils.ConvertLocalTimeToUTC(epoch.AddSeconds(1.5)));
+            Assert.Equal(1500, BDUtils.ConvertLocalTimeToUTC(epoch.AddSeconds(1.5).ToLocalTime()));
+            string zone = Environment.GetEnvironmentVariable("TZ");
+            try
+            {
+                Environment.SetEnvironmentVariable("TZ", "Asia/Kolkata");
+                TimeZoneInfo.ClearCachedData();
+                Assert.Equal(90000, BDUtils.ConvertLocalTimeToUTC(BDUtils.ConvertUTCToLocalTime(90000)));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", zone);
+                TimeZoneInfo.ClearCachedData();
+            }
             Assert.Equal(epoch.AddSeconds(90).ToLocalTime(), BDUtils.ConvertUTCToLocalTime(90000));
             long now = BDUtils.GetCurrentTimeInMilliseconds();
             Assert.InRange(now - DateTimeOffset.UtcNow.ToUnixTimeMilliseconds(), -1000, 0);
@@ -246,6 +274,9 @@ namespace LorreVia.Tests
             Assert.Equal("mailto:a@b.test?subject=Hi", BDUtils.FormEmailTemplate("a@b.test", "Hi", ""));
             Assert.Equal("sms:555?body=On%20my%20way", BDUtils.FormSMSTemplate("555", "On my way"));
             Assert.Equal("sms:555", BDUtils.FormSMSTemplate("555", null));
+            Assert.Equal("mailto:a@b.test?subject=Q%26A&body=%231%20pick", BDUtils.FormEmailTemplate("a@b.test", "Q&A", "#1 pick"));
+            Assert.Equal("sms:?body=Tom%20%26%20Jo", BDUtils.FormSMSTemplate(null, "Tom & Jo"));
+            Assert.Equal("2", BDUtils.ParseQueryString("http://shop.test/?tag=1&tag=2")["tag"]);
         }
 
         [Fact]

@@ -128,7 +128,7 @@ namespace LorreVia.Utils.Dictionary
         /// <returns>如果移除成功，则返回True</returns>
         public bool Remove(DataType item)
         {
-            return mDataCollection.Any(x => x.Value.Remove(item));
+            return mDataCollection.Count(x => x.Value.Remove(item)) > 0;
         }
 
         #endregion
@@ -143,14 +143,15 @@ namespace LorreVia.Utils.Dictionary
         /// <returns>数据项，如果没找到，则返回null.</returns>
         public List<DataType> GetData(string category)
         {
+            List<DataType> datas = null;
             for (int i = 0; i < mDataCollection.Count; i++)
             {
-                if (mDataCollection.ElementAt(i).Key.Contains(category))
+                if (mDataCollection.ElementAt(i).Key.Split('|').Contains(category))
                 {
-                    return mDataCollection.ElementAt(i).Value;
+                    datas = (datas ?? new List<DataType>()).Union(mDataCollection.ElementAt(i).Value).ToList();
                 }
             }
-            return null;
+            return datas;
         }
 
         #endregion

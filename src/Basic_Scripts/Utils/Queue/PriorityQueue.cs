@@ -99,7 +99,7 @@ namespace LorreVia.Utils.Queue
         /// 如果此队列为空，则为类型 T 的默认值。</returns>
         public DataType GetHighPriorityItem()
         {
-            if (mKeyDataCollection == null || mPriorityKeyCollection == null) return default(DataType);
+            if (mKeyDataCollection == null || mPriorityKeyCollection == null || mPriorityKeyCollection.Count == 0) return default(DataType);
 
             Key key = default(Key);
             key = mPriorityKeyCollection.Where(x => x.Value != null && x.Value.Count > 0).First().Value.First();
@@ -121,7 +121,7 @@ namespace LorreVia.Utils.Queue
         /// 如果此队列为空，则为类型 T 的默认值。</returns>
         public DataType[] GetHighPriorityItems()
         {
-            if (mKeyDataCollection == null || mPriorityKeyCollection == null) return null;
+            if (mKeyDataCollection == null || mPriorityKeyCollection == null || mPriorityKeyCollection.Count == 0) return null;
 
             int Priority = 0;
             Priority = mPriorityKeyCollection.Where(x => x.Value != null && x.Value.Count > 0).First().Key;
@@ -136,7 +136,7 @@ namespace LorreVia.Utils.Queue
         /// 如果此队列为空，则为类型 T 的默认值。</returns>
         public DataType GetLowPriorityItem()
         {
-            if (mKeyDataCollection == null || mPriorityKeyCollection == null) return default(DataType);
+            if (mKeyDataCollection == null || mPriorityKeyCollection == null || mPriorityKeyCollection.Count == 0) return default(DataType);
 
             Key Newkey = default(Key);
 
@@ -162,7 +162,7 @@ namespace LorreVia.Utils.Queue
         /// 如果此队列为空，则为类型 T 的默认值。</returns>
         public DataType[] GetLowPriorityItems()
         {
-            if (mKeyDataCollection == null || mPriorityKeyCollection == null) return null;
+            if (mKeyDataCollection == null || mPriorityKeyCollection == null || mPriorityKeyCollection.Count == 0) return null;
 
             int Priority = 0;
 
@@ -460,7 +460,7 @@ namespace LorreVia.Utils.Queue
                 }
             }
 
-            if (key != 0)
+            if (mKeyDataCollection.ContainsKey(key))
                 return mKeyDataCollection[key];
             else
                 return null;
@@ -473,7 +473,7 @@ namespace LorreVia.Utils.Queue
         /// 如果此队列为空，则为类型 T 的默认值。</returns>
         public object[] GetHighPriorityItems()
         {
-            if (mKeyDataCollection == null || mPriorityKeyCollection == null) return null;
+            if (mKeyDataCollection == null || mPriorityKeyCollection == null || mPriorityKeyCollection.Count == 0) return null;
 
             int Priority = 0;
 
@@ -512,7 +512,7 @@ namespace LorreVia.Utils.Queue
                 }
             }
 
-            if (key > 0)
+            if (mKeyDataCollection.ContainsKey(key))
                 return mKeyDataCollection[key];
             else
                 return null;
@@ -525,7 +525,7 @@ namespace LorreVia.Utils.Queue
         /// 如果此队列为空，则为类型 T 的默认值。</returns>
         public object[] GetLowPriorityItems()
         {
-            if (mKeyDataCollection == null || mPriorityKeyCollection == null) return null;
+            if (mKeyDataCollection == null || mPriorityKeyCollection == null || mPriorityKeyCollection.Count == 0) return null;
 
             int Priority = 0;
             foreach (KeyValuePair<int, List<int>> kvp in mPriorityKeyCollection)

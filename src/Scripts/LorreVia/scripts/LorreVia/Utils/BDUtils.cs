@@ -128,7 +128,7 @@ namespace LorreVia.Utils
         /// <returns></returns>
         public static long ConvertLocalTimeToUTC(System.DateTime dateTime)
         {
-            TimeSpan timeSpan = dateTime.Subtract(new System.DateTime(1970, 1, 1));
+            TimeSpan timeSpan = dateTime.ToUniversalTime().Subtract(new System.DateTime(1970, 1, 1));
             long utcTime = timeSpan.Ticks / System.TimeSpan.TicksPerMillisecond;
             return utcTime;
         }
@@ -441,7 +441,7 @@ namespace LorreVia.Utils
             {
                 // To decide on having decimal or not
                 if ((ln / kilo).ToString("0.00").Contains(".00"))
-                    fln = ((int)(ln / kilo)).ToString() + "K";
+                    fln = ((int)Math.Round(ln / kilo)).ToString() + "K";
                 else
                     fln = ((double)(ln / kilo)).ToString("0.00") + "K";
             }
@@ -449,7 +449,7 @@ namespace LorreVia.Utils
             {
                 // To decide on having decimal or not
                 if ((ln / million).ToString("0.00").Contains(".00"))
-                    fln = ((int)(ln / million)).ToString() + "M";
+                    fln = ((int)Math.Round(ln / million)).ToString() + "M";
                 else
                     fln = ((double)(ln / million)).ToString("0.00") + "M";
             }
@@ -457,7 +457,7 @@ namespace LorreVia.Utils
             {
                 // To decide on having decimal or not
                 if ((ln / billion).ToString("0.00").Contains(".00"))
-                    fln = ((int)(ln / billion)).ToString() + "B";
+                    fln = ((int)Math.Round(ln / billion)).ToString() + "B";
                 else
                     fln = ((double)(ln / billion)).ToString("0.00") + "B";
             }
@@ -504,13 +504,13 @@ namespace LorreVia.Utils
             string subjectString = null;
             string bodyString = null;
             if (to != null && to.Length > 0)
-                url += to;
+                url += Uri.EscapeUriString(to);
 
             if (subject != null && subject.Length > 0)
-                subjectString = "subject=" + subject;
+                subjectString = "subject=" + Uri.EscapeDataString(subject);
 
             if (body != null && body.Length > 0)
-                bodyString = "body=" + body;
+                bodyString = "body=" + Uri.EscapeDataString(body);
 
 
             if (subjectString != null && bodyString != null)
@@ -526,7 +526,7 @@ namespace LorreVia.Utils
                 url += "?" + bodyString;
             }
 
-            return Uri.EscapeUriString(url);
+            return url;
         }
 
         /// <summary>
@@ -540,17 +540,17 @@ namespace LorreVia.Utils
             string url = "sms:";
             string bodyString = null;
             if (to != null && to.Length > 0)
-                url += to;
+                url += Uri.EscapeUriString(to);
 
             if (body != null && body.Length > 0)
-                bodyString = "body=" + body;
+                bodyString = "body=" + Uri.EscapeDataString(body);
 
             if (bodyString != null)
             {
                 url += "?" + bodyString;
             }
 
-            return Uri.EscapeUriString(url);
+            return url;
         }
 
         /// <summary>
@@ -688,7 +688,7 @@ namespace LorreVia.Utils
 
                 if (!string.IsNullOrEmpty(key))
                 {
-                    dict.Add(key, value);
+                    dict[key] = value;
 
                 }
             }

@@ -145,12 +145,13 @@ namespace LorreVia.Utils
             lock (mLockObject)
             {
                 if (mCollection != null)
-                    mCollection.OrderBy(x => x.Value.Layer);
+                    mCollection = mCollection.OrderBy(x => x.Value.Layer).ToDictionary(x => x.Key, x => x.Value);
 
                 int index = 0;
+                int top = mCollection.Values.ToList().LastIndexOf(GetLastActiveItem().Value);
                 foreach (var item in mCollection)
                 {
-                    item.Value.IsVisible = index == 0;
+                    item.Value.IsVisible = index == top;
                     ++index;
                 }
             }
