@@ -13,8 +13,8 @@ namespace LorreVia.Utils.ParingFuncion
         public static KeyValuePair<short, short> Decode(int encodedInt)
         {
             int w = (int)Math.Floor((-1d + Math.Sqrt(1d + 8d * encodedInt)) / 2d);
-            int integer1 = (int)(((long)w * (w + 3) / 2) - encodedInt);
-            int integer2 = (int)(encodedInt - ((long)w * (w + 1) / 2));
+            int integer1 = (w * (w + 3) / 2) - encodedInt;
+            int integer2 = encodedInt - (w * (w + 1) / 2);
 
             return new KeyValuePair<short, short>((short)integer1, (short)integer2);
         }
