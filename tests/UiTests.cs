@@ -290,6 +290,7 @@ namespace LorreVia.Tests
             Assert.Equal("Bo", Text(Item<PickItem>(list, 1)));
             Assert.False(list.IsValidInput);
             Item<PickItem>(list, 0).OnToggle(true);
+            Item<PickItem>(list, 0).OnToggle(false);
             Item<PickItem>(list, 1).OnToggle(true);
             Assert.Equal((false, true), (Item<PickItem>(list, 0).Selected, Item<PickItem>(list, 1).Selected));
             Assert.Equal(("Bo", true), (list.GetSelectedData(), list.IsValidInput));
@@ -309,6 +310,12 @@ namespace LorreVia.Tests
             Item<TickItem>(list, 0).OnToggle(false);
             Assert.Equal(new[] { "Cy" }, list.GetSelectedItem());
             Assert.True(list.IsValidInput);
+            Item<TickItem>(list, 2).OnToggle(false);
+            Assert.False(list.IsValidInput);
+            Item<TickItem>(list, 1).OnToggle(true);
+            list.Reset();
+            list.FillItems(new List<string>() { "Di" });
+            Assert.Null(list.GetSelectedItem());
         }
 
         [Fact]
@@ -408,6 +415,12 @@ namespace LorreVia.Tests
             Assert.Equal((false, true), (player._PlayButton._Button.gameObject.activeSelf, player._PauseButton._Button.gameObject.activeSelf));
             player.Pause();
             Assert.Equal((false, true, false), (video.isPlaying, player._PlayButton._Button.gameObject.activeSelf, player._PauseButton._Button.gameObject.activeSelf));
+            player.LoadVideo("http://cdn.test/outro.mp4");
+            player.Play();
+            Assert.Equal("http://cdn.test/outro.mp4", video.url);
+            RenderTexture texture = video.targetTexture;
+            Object.Destroy(player.gameObject);
+            Assert.True(texture == null);
         }
 
         [Fact]

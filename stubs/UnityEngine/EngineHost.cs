@@ -172,7 +172,7 @@ namespace UnityEngine
         }
 
         // Unity calls its message methods by name, private ones too, the nearest in the class hierarchy.
-        private static void Send(Component component, string message)
+        internal static void Send(Component component, string message)
         {
             Type type = component.GetType();
             if (!sMessages.TryGetValue((type, message), out MethodInfo method))

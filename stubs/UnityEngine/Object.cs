@@ -232,6 +232,7 @@ namespace UnityEngine
             }
             transform.mChildren.ToList().ForEach(x => x.gameObject.DestroyTree());
             transform.SetParent(null);
+            mComponents.Where(x => x.mAwoken).ToList().ForEach(x => EngineHost.Send(x, "OnDestroy"));
             mComponents.ForEach(x => x.mDestroyed = true);
             mDestroyed = true;
             EngineHost.sObjects.Remove(this);

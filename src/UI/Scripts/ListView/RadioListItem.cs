@@ -16,7 +16,7 @@ namespace LorreVia.Platform.UI
 
         public virtual void OnToggle(bool enable)
         {
-            if (_ListView != null)
+            if (_ListView != null && enable)
             {
                 _ListView.OnItemSelected(this);
             }

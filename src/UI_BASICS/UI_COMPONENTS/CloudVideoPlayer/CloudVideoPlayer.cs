@@ -35,6 +35,11 @@ namespace LorreVia.Platform.UI
             if (!string.IsNullOrEmpty(url) && url.Contains("://"))
             {
                 mVideoUrl = url;
+
+                if (IsLoaded)
+                {
+                    _VideoPlayer.url = mVideoUrl;
+                }
             }
         }
 
@@ -95,6 +100,14 @@ namespace LorreVia.Platform.UI
                 {
                     _PauseButton.SetActive(false);
                 }
+            }
+        }
+
+        protected virtual void OnDestroy()
+        {
+            if (mRenderTexture != null)
+            {
+                Destroy(mRenderTexture);
             }
         }
     }

@@ -8,7 +8,6 @@ namespace LorreVia.Platform.UI
     {
         protected IRadioSelectionItem<TYPE> mSelectedItem;
 
-        [SerializeField]
         protected abstract RadioSelectionItem<TYPE>[] Options
         {
             get;

@@ -10,12 +10,13 @@ namespace LorreVia.Platform.UI
 
         public virtual bool IsValidInput
         {
-            get { return mSelectedData != null; }
+            get { return mSelectedData != null && mSelectedData.Count > 0; }
         }
 
         public virtual void FillItems(List<ITEM_TYPE> itemDatas)
         {
             mDataCollection = itemDatas;
+            mSelectedData = null;
 
             if (_ItemsPanel != null && _ListItemPrefab != null &&
                 mDataCollection != null && mDataCollection.Count > 0)
