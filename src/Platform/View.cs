@@ -24,12 +24,12 @@ namespace LorreVia.Platform
             OnActivate(viewData);
         }
 
-        public virtual void DeActivate(View viewToAcctivate = null, object viewData = null)
+        public virtual void DeActivate(View viewToActivate = null, object viewData = null)
         {
             _PanelObject.SetActive(false);
-            if (viewToAcctivate != null)
+            if (viewToActivate != null)
             {
-                viewToAcctivate.Activate(viewData);
+                viewToActivate.Activate(viewData);
             }
 
             OnDeActivate();

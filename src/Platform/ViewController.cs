@@ -9,7 +9,7 @@ namespace LorreVia.Platform
         public ViewId ActiveView = null;
         public ViewId PreviousView = null;
 
-        private ViewId mProcecssingView = null;
+        private ViewId mProcessingView = null;
 
         static ViewController mInstance;
         protected abstract ViewId DefaultView { get; }
@@ -35,22 +35,22 @@ namespace LorreVia.Platform
 
         public IEnumerator ProcessLoadView(ViewId newView, object data)
         {
-            if (mProcecssingView == null)
+            if (mProcessingView == null)
             {
-                mProcecssingView = newView;
+                mProcessingView = newView;
 
-                if (ActiveView.Scene.sceneId != mProcecssingView.Scene.sceneId)
+                if (ActiveView.Scene.sceneId != mProcessingView.Scene.sceneId)
                 { 
                     SceneController.Instance = null;
-                    SwitchScene(mProcecssingView.Scene);
+                    SwitchScene(mProcessingView.Scene);
                 }
 
                 while (SceneController.Instance == null)
                     yield return null;
 
                 PreviousView = ActiveView;
-                ActiveView = mProcecssingView;
-                mProcecssingView = null;
+                ActiveView = mProcessingView;
+                mProcessingView = null;
                 SwitchView(ActiveView, data);
                 yield break;
             }

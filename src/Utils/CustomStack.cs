@@ -45,7 +45,7 @@ namespace LorreVia.Utils
         /// </summary>
         /// <param name="data"></param>
         /// <returns></returns>
-        private void Push(int key, T data, int layer, OnStateChanged stateChangeCB, bool isActicve = true)
+        private void Push(int key, T data, int layer, OnStateChanged stateChangeCB, bool isActive = true)
         {
             if (mCollection == null)
             {
@@ -54,11 +54,11 @@ namespace LorreVia.Utils
             StackItem item = null;
             if (mCollection.TryGetValue(key, out item))
             {
-                item.IsActive = isActicve;
+                item.IsActive = isActive;
             }
             else
             {
-                mCollection.Add(key, new StackItem() { Handler = data, IsActive = isActicve, Layer = layer, OnStateChange = stateChangeCB });
+                mCollection.Add(key, new StackItem() { Handler = data, IsActive = isActive, Layer = layer, OnStateChange = stateChangeCB });
             }
             BDUtils.Log("[CStack] Push Count : " + mCollection.Count, 0);
             SortCollection();
@@ -70,14 +70,14 @@ namespace LorreVia.Utils
         /// <returns></returns>
         public T Pop()
         {
-            var poped = GetLastActiveItem();
+            var popped = GetLastActiveItem();
             T handler = default(T);
 
-            if (poped.Value != null)
+            if (popped.Value != null)
             {
-                mCollection.Remove(poped.Key);
+                mCollection.Remove(popped.Key);
                 BDUtils.Log("[CStack] Pop Count : " + mCollection.Count,0);
-                handler = poped.Value.Handler;
+                handler = popped.Value.Handler;
             }
             SortCollection();
             return handler;

@@ -15,9 +15,9 @@ namespace LorreVia.Platform.UI
 
         public TYPE Data { get { return mData; } }
 
-        public void Fill(TYPE data, IRadioSelectionPanel<TYPE> mPanelRef)
+        public void Fill(TYPE data, IRadioSelectionPanel<TYPE> panelRef)
         {
-            this.mPanelRef = mPanelRef;
+            mPanelRef = panelRef;
             mData = data;
             OnFill(data);
         }

@@ -35,9 +35,9 @@ namespace LorreVia.Utils.Queue
 
         #region + 索引器，用来获取 Key 对应的 Item +
 
-        public DataType this[Key a]
+        public DataType this[Key key]
         {
-            get { return mKeyDataCollection[a]; }
+            get { return mKeyDataCollection[key]; }
         }
 
         #endregion
