@@ -94,13 +94,13 @@ namespace LorreVia.Networking
                     }
                     else
                     {
-                        response.Status = (HttpResponseStatus) (int) www.responseCode;
+                        response.Status = (HttpResponseStatus) www.responseCode;
                         response.Error = www.error;
                     }
                 }
                 else if (www.isHttpError)
                 {
-                    response.Status = (HttpResponseStatus) (int) www.responseCode;
+                    response.Status = (HttpResponseStatus) www.responseCode;
                     response.Data = www.downloadHandler.text;
 
                     var serviceResponse = new ServiceResponse(response);

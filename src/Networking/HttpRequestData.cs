@@ -19,7 +19,7 @@ namespace LorreVia.Networking
         protected Dictionary<string, string> Headers;
         protected Dictionary<string, string> QueryParams;
 
-        protected System.Collections.IEnumerator RequestProcess;
+        protected IEnumerator RequestProcess;
 
         protected Coroutine<HttpResponse> RequestProcessHandler;
         public HttpResponse Response;
@@ -49,7 +49,7 @@ namespace LorreVia.Networking
         {
         }
 
-        public void StartQueueProcessing(System.Collections.IEnumerator process)
+        public void StartQueueProcessing(IEnumerator process)
         {
             RequestProcess = process;
         }
@@ -149,9 +149,7 @@ namespace LorreVia.Networking
 
         public virtual IEnumerator ProcessServiceRequest()
         {
-            Coroutine<HttpResponse> routine = null;
-
-            routine = this.StartCoroutine<HttpResponse>(ProcessRequest());
+            Coroutine<HttpResponse> routine = this.StartCoroutine<HttpResponse>(ProcessRequest());
             yield return routine.mCoroutine;
 
             if (routine.Value != null)

@@ -87,7 +87,7 @@ namespace LorreVia.Utils
         /// <param name="time1"></param>
         /// <param name="time2"></param>
         /// <returns></returns>
-        public static double getDateTimeDiff(System.DateTime time1, System.DateTime time2)
+        public static double getDateTimeDiff(DateTime time1, DateTime time2)
         {
             int result = time1.CompareTo(time2);
             double dateDiff = 0;
@@ -117,7 +117,7 @@ namespace LorreVia.Utils
             //origin with utc milliseconds
             DateTime utcDateTime = utcTime.AddMilliseconds(milliseconds);
             //get local datetime
-            System.DateTime localDateTime = utcDateTime.ToLocalTime();
+            DateTime localDateTime = utcDateTime.ToLocalTime();
             return localDateTime;
         }
 
@@ -126,10 +126,10 @@ namespace LorreVia.Utils
         /// </summary>
         /// <param name="dateTime"></param>
         /// <returns></returns>
-        public static long ConvertLocalTimeToUTC(System.DateTime dateTime)
+        public static long ConvertLocalTimeToUTC(DateTime dateTime)
         {
-            TimeSpan timeSpan = dateTime.ToUniversalTime().Subtract(new System.DateTime(1970, 1, 1));
-            long utcTime = timeSpan.Ticks / System.TimeSpan.TicksPerMillisecond;
+            TimeSpan timeSpan = dateTime.ToUniversalTime().Subtract(new DateTime(1970, 1, 1));
+            long utcTime = timeSpan.Ticks / TimeSpan.TicksPerMillisecond;
             return utcTime;
         }
 
@@ -162,9 +162,9 @@ namespace LorreVia.Utils
         {
             if (hex != null && hex.Length > 0)
             {
-                byte r = byte.Parse(hex.Substring(0, 2), System.Globalization.NumberStyles.HexNumber);
-                byte g = byte.Parse(hex.Substring(2, 2), System.Globalization.NumberStyles.HexNumber);
-                byte b = byte.Parse(hex.Substring(4, 2), System.Globalization.NumberStyles.HexNumber);
+                byte r = byte.Parse(hex.Substring(0, 2), NumberStyles.HexNumber);
+                byte g = byte.Parse(hex.Substring(2, 2), NumberStyles.HexNumber);
+                byte b = byte.Parse(hex.Substring(4, 2), NumberStyles.HexNumber);
                 return new Color32(r, g, b, 255);
             }
             else
@@ -178,13 +178,12 @@ namespace LorreVia.Utils
         /// <returns></returns>
         public static GameObject GoWithTag(string tag)
         {
-            GameObject go = null;
             if (tag == null || !(tag.Length > 0))
                 return null;
 
             try
             {
-                go = GameObject.FindWithTag(tag);
+                GameObject go = GameObject.FindWithTag(tag);
                 if (go == null)
                 {
                     return null;
@@ -278,8 +277,7 @@ namespace LorreVia.Utils
         {
             XmlSerializer serializer = new XmlSerializer(typeof(T));
             TextReader reader = new StreamReader(path);
-            object obj = serializer.Deserialize(reader);
-            T data = (T)obj;
+            T data = (T)serializer.Deserialize(reader);
             reader.Close();
             return data;
         }
@@ -294,16 +292,14 @@ namespace LorreVia.Utils
         {
             XmlSerializer serializer = new XmlSerializer(typeof(T));
 
-            string str1 = xml;
-            byte[] byteArray = Encoding.UTF8.GetBytes(str1);
+            byte[] byteArray = Encoding.UTF8.GetBytes(xml);
             MemoryStream stream = new MemoryStream(byteArray);
 
             XmlReader reader = new XmlTextReader(stream) { XmlResolver = null };
             Exception exception = null;
             try
             {
-                object obj = serializer.Deserialize(reader);
-                T data = (T)obj;
+                T data = (T)serializer.Deserialize(reader);
                 return data;
             }
             catch (Exception ex)
@@ -443,7 +439,7 @@ namespace LorreVia.Utils
                 if ((ln / kilo).ToString("0.00").Contains(".00"))
                     fln = ((int)Math.Round(ln / kilo)).ToString() + "K";
                 else
-                    fln = ((double)(ln / kilo)).ToString("0.00") + "K";
+                    fln = (ln / kilo).ToString("0.00") + "K";
             }
             else if ((ln >= million) && (ln < billion))
             {
@@ -451,7 +447,7 @@ namespace LorreVia.Utils
                 if ((ln / million).ToString("0.00").Contains(".00"))
                     fln = ((int)Math.Round(ln / million)).ToString() + "M";
                 else
-                    fln = ((double)(ln / million)).ToString("0.00") + "M";
+                    fln = (ln / million).ToString("0.00") + "M";
             }
             else if (ln >= billion)
             {
@@ -459,7 +455,7 @@ namespace LorreVia.Utils
                 if ((ln / billion).ToString("0.00").Contains(".00"))
                     fln = ((int)Math.Round(ln / billion)).ToString() + "B";
                 else
-                    fln = ((double)(ln / billion)).ToString("0.00") + "B";
+                    fln = (ln / billion).ToString("0.00") + "B";
             }
             else
             {
@@ -475,8 +471,8 @@ namespace LorreVia.Utils
         /// <returns></returns>
         public static string Base64Encode(string plainText)
         {
-            var plainTextBytes = System.Text.Encoding.UTF8.GetBytes(plainText);
-            return System.Convert.ToBase64String(plainTextBytes);
+            var plainTextBytes = Encoding.UTF8.GetBytes(plainText);
+            return Convert.ToBase64String(plainTextBytes);
         }
 
         /// <summary>
@@ -486,8 +482,8 @@ namespace LorreVia.Utils
         /// <returns></returns>
         public static string Base64Decode(string base64EncodedData)
         {
-            var base64EncodedBytes = System.Convert.FromBase64String(base64EncodedData);
-            return System.Text.Encoding.UTF8.GetString(base64EncodedBytes);
+            var base64EncodedBytes = Convert.FromBase64String(base64EncodedData);
+            return Encoding.UTF8.GetString(base64EncodedBytes);
         }
 
         /// <summary>
@@ -639,7 +635,7 @@ namespace LorreVia.Utils
             string strEmptySpacesRemoved = null;
             if (str != null)
             {
-                strEmptySpacesRemoved = System.Text.RegularExpressions.Regex.Replace(str, @"\s+", "");
+                strEmptySpacesRemoved = Regex.Replace(str, @"\s+", "");
             }
             return strEmptySpacesRemoved;
         }
@@ -704,10 +700,9 @@ namespace LorreVia.Utils
         /// <returns></returns>
         public static Uri AppendQueryString(this Uri reqUrl, string key, string value)
         {
-            Uri returnUrl = null;
             if (reqUrl == null)
             {
-                return returnUrl;
+                return null;
             }
             if (string.IsNullOrEmpty(key) || string.IsNullOrEmpty(value))
             {
@@ -735,10 +730,9 @@ namespace LorreVia.Utils
         /// <returns></returns>
         public static Uri AppendQueryStrings(this Uri reqUrl, Dictionary<string, string> queryStringDict)
         {
-            Uri returnUrl = null;
             if (reqUrl == null)
             {
-                return returnUrl;
+                return null;
             }
             if (queryStringDict == null || queryStringDict.Count <= 0)
             {

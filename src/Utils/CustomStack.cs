@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using LorreVia.Utils;
 
 namespace LorreVia.Utils
 {
@@ -31,13 +30,13 @@ namespace LorreVia.Utils
             }
         }
 
-        private System.Collections.Generic.Dictionary<int, StackItem> mCollection;
+        private Dictionary<int, StackItem> mCollection;
         private readonly object mLockObject;
 
         public CustomStack()
         {
             mLockObject = new object();
-            mCollection = new System.Collections.Generic.Dictionary<int, StackItem>();
+            mCollection = new Dictionary<int, StackItem>();
         }
 
         /// <summary>
@@ -49,7 +48,7 @@ namespace LorreVia.Utils
         {
             if (mCollection == null)
             {
-                mCollection = new System.Collections.Generic.Dictionary<int, StackItem>();
+                mCollection = new Dictionary<int, StackItem>();
             }
             StackItem item = null;
             if (mCollection.TryGetValue(key, out item))
@@ -157,7 +156,7 @@ namespace LorreVia.Utils
             }
         }
 
-        private System.Collections.Generic.KeyValuePair<int, StackItem> GetLastActiveItem()
+        private KeyValuePair<int, StackItem> GetLastActiveItem()
         {
             lock (mLockObject)
             {
@@ -166,7 +165,7 @@ namespace LorreVia.Utils
                     return mCollection.LastOrDefault(x => x.Value != null && x.Value.IsActive);
                 }
             }
-            return default(System.Collections.Generic.KeyValuePair<int, StackItem>);
+            return default(KeyValuePair<int, StackItem>);
         }
 
         public class StackItem

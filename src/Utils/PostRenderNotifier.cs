@@ -1,4 +1,3 @@
-using LorreVia.Utils;
 using UnityEngine;
 
 namespace LorreVia.Utils

@@ -3,7 +3,6 @@ namespace LorreVia.Utils.Queue
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Object = System.Object;
 
     /// <summary>
     /// Priority Queue
@@ -101,8 +100,7 @@ namespace LorreVia.Utils.Queue
         {
             if (mKeyDataCollection == null || mPriorityKeyCollection == null || mPriorityKeyCollection.Count == 0) return default(DataType);
 
-            Key key = default(Key);
-            key = mPriorityKeyCollection.Where(x => x.Value != null && x.Value.Count > 0).First().Value.First();
+            Key key = mPriorityKeyCollection.Where(x => x.Value != null && x.Value.Count > 0).First().Value.First();
 
             //如果Key存在，则返回对应的数据项
             DataType t = default(DataType);
@@ -123,8 +121,7 @@ namespace LorreVia.Utils.Queue
         {
             if (mKeyDataCollection == null || mPriorityKeyCollection == null || mPriorityKeyCollection.Count == 0) return null;
 
-            int Priority = 0;
-            Priority = mPriorityKeyCollection.Where(x => x.Value != null && x.Value.Count > 0).First().Key;
+            int Priority = mPriorityKeyCollection.Where(x => x.Value != null && x.Value.Count > 0).First().Key;
 
             return GetAllItemsOf(Priority);
         }
@@ -138,15 +135,13 @@ namespace LorreVia.Utils.Queue
         {
             if (mKeyDataCollection == null || mPriorityKeyCollection == null || mPriorityKeyCollection.Count == 0) return default(DataType);
 
-            Key Newkey = default(Key);
-
-            Newkey = mPriorityKeyCollection.Where(x => x.Value != null && x.Value.Count > 0).Last().Value.First();
+            Key key = mPriorityKeyCollection.Where(x => x.Value != null && x.Value.Count > 0).Last().Value.First();
 
 
             //如果key存在，则返回对应的数据
             DataType t = default(DataType);
             //如果Key存在，则返回对应的数据项
-            if (mKeyDataCollection.TryGetValue(Newkey, out t))
+            if (mKeyDataCollection.TryGetValue(key, out t))
             {
                 return t;
             }
@@ -164,9 +159,7 @@ namespace LorreVia.Utils.Queue
         {
             if (mKeyDataCollection == null || mPriorityKeyCollection == null || mPriorityKeyCollection.Count == 0) return null;
 
-            int Priority = 0;
-
-            Priority = mPriorityKeyCollection.Where(x => x.Value != null && x.Value.Count > 0).Last().Key;
+            int Priority = mPriorityKeyCollection.Where(x => x.Value != null && x.Value.Count > 0).Last().Key;
 
             return GetAllItemsOf(Priority);
 
