@@ -8,7 +8,7 @@ namespace LorreVia.Platform
 
         protected object mTempViewData = null;
 
-        private float timeConter = 0.0f;
+        private float timeCounter = 0.0f;
 
         public abstract void SetViewData(params object[] dataList);
 
