@@ -820,11 +820,10 @@ namespace LorreVia.Utils
         /// <returns>Sprite</returns>
         public static Sprite ReadImageFromFile(string path)
         {
-            Texture2D tex = null;
             if (File.Exists(path))
             {
                 byte[] bytes = File.ReadAllBytes(path);
-                tex = new Texture2D(2, 2);
+                Texture2D tex = new Texture2D(2, 2);
                 tex.LoadImage(bytes);
                 tex.Compress(true);
 
