@@ -146,12 +146,10 @@ namespace LorreVia.Utils
                 if (mCollection != null)
                     mCollection = mCollection.OrderBy(x => x.Value.Layer).ToDictionary(x => x.Key, x => x.Value);
 
-                int index = 0;
-                int top = mCollection.Values.ToList().LastIndexOf(GetLastActiveItem().Value);
+                StackItem top = GetLastActiveItem().Value;
                 foreach (var item in mCollection)
                 {
-                    item.Value.IsVisible = index == top;
-                    ++index;
+                    item.Value.IsVisible = item.Value == top;
                 }
             }
         }
