@@ -146,8 +146,8 @@ namespace LorreVia.Tests
         [Fact]
         public void J6_TextAndNumbersAreFormatted()
         {
-            Assert.Equal("abcd..", BDUtils.WrapText("abcdefghij", 5));
-            Assert.Equal("abcdef..", BDUtils.WrapText("abcdefghij", 0));
+            Assert.Equal("abc..", BDUtils.WrapText("abcdefghij", 5));
+            Assert.Equal("abcde..", BDUtils.WrapText("abcdefghij", 0));
             Assert.Equal("", BDUtils.WrapText(null, 3));
             Assert.Equal("hel", "hello".Truncate(3));
             Assert.Equal("hi", "hi".Truncate(3));
@@ -231,8 +231,8 @@ namespace LorreVia.Tests
             string log = Path.Combine(dir, "app.log");
             Assert.True(BDUtils.WriteAllBytes(Encoding.UTF8.GetBytes("first"), log));
             Assert.False(BDUtils.WriteAllBytes(new byte[0], log));
-            Assert.False(BDUtils.IsFileExist(log));
-            Assert.True(BDUtils.Write(log, "one;"));
+            Assert.Equal("first", BDUtils.ReadFileFromPersistant(log));
+            Assert.True(BDUtils.Write(log, "one;", true));
             Assert.True(BDUtils.Write(log, "two;"));
             Assert.Equal("one;two;", BDUtils.ReadFileFromPersistant(log));
             Assert.True(BDUtils.Write(log, "three", true));

@@ -57,7 +57,7 @@ namespace LorreVia.Utils
             // if string is null ""otherwise string itself 
             string contStr = dispName != null ? dispName : "";
             // to wrap text with in given text MAX size 
-            contStr = contStr.Length > iMaxLen ? contStr.Substring(0, iMaxLen - 1) + ".." : contStr;
+            contStr = contStr.Length > iMaxLen ? contStr.Substring(0, Math.Max(iMaxLen - 2, 0)) + ".." : contStr;
             return contStr;
         }
 
@@ -212,7 +212,7 @@ namespace LorreVia.Utils
             {
                 Directory.CreateDirectory(directoryName);
             }
-            if (File.Exists(path))
+            if (bytes != null && bytes.Length != 0 && File.Exists(path))
             {
                 File.Delete(path);
             }
@@ -276,10 +276,12 @@ namespace LorreVia.Utils
         public static T ReadXML<T>(string path)
         {
             XmlSerializer serializer = new XmlSerializer(typeof(T));
-            TextReader reader = new StreamReader(path);
-            T data = (T)serializer.Deserialize(reader);
-            reader.Close();
-            return data;
+            using (TextReader reader = new StreamReader(path))
+            {
+                T data = (T)serializer.Deserialize(reader);
+                reader.Close();
+                return data;
+            }
         }
 
         /// <summary>

@@ -69,17 +69,20 @@ namespace LorreVia.Utils
         /// <returns></returns>
         public T Pop()
         {
-            var popped = GetLastActiveItem();
-            T handler = default(T);
-
-            if (popped.Value != null)
+            lock (mLockObject)
             {
-                mCollection.Remove(popped.Key);
-                BDUtils.Log("[CStack] Pop Count : " + mCollection.Count,0);
-                handler = popped.Value.Handler;
+                var popped = GetLastActiveItem();
+                T handler = default(T);
+
+                if (popped.Value != null)
+                {
+                    mCollection.Remove(popped.Key);
+                    BDUtils.Log("[CStack] Pop Count : " + mCollection.Count,0);
+                    handler = popped.Value.Handler;
+                }
+                SortCollection();
+                return handler;
             }
-            SortCollection();
-            return handler;
         }
 
         public T Peek()

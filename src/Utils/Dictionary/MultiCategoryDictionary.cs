@@ -90,6 +90,7 @@ namespace LorreVia.Utils.Dictionary
         /// 则返回false.</returns>
         public bool Add(DataType item, params string[] category)
         {
+            if (category == null || category.Length == 0) return false;
             String scategory = category.Aggregate((c1, c2) => c1 + "|" + c2);
 
             List<DataType> tempDatas;

@@ -289,7 +289,7 @@ namespace LorreVia.Utils.Queue
         /// <param name="key">数据项的唯一id</param>
         public bool UpdatePriority(int newPriority, Key key)
         {
-            if (RemovePriority(key))
+            if (mPriorityKeyCollection != null && RemovePriority(key))
             {
                 AddPriorityCollection(newPriority, key);
                 return true;
@@ -320,6 +320,7 @@ namespace LorreVia.Utils.Queue
         {
             get
             {
+                if (mKeyDataCollection == null) yield break;
                 foreach (var k in mKeyDataCollection.Keys)
                 {
                     yield return k;
@@ -668,7 +669,7 @@ namespace LorreVia.Utils.Queue
         /// <param name="key">数据项的唯一id</param>
         public bool UpdatePriority(int newPriority, int key)
         {
-            if (RemovePriority(key))
+            if (mPriorityKeyCollection != null && RemovePriority(key))
             {
                 AddPriorityCollection(newPriority, key);
                 return true;
