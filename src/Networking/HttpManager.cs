@@ -119,6 +119,7 @@ namespace LorreVia.Networking
                 response.Error = e.Message;
             }
 
+            www.Dispose();
             yield return response;
         }
 

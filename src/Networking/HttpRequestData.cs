@@ -186,7 +186,7 @@ namespace LorreVia.Networking
                     {
                         queryParams += "&";
                     }
-                    queryParams += query.Key + "=" + query.Value;
+                    queryParams += System.Uri.EscapeDataString(query.Key) + "=" + System.Uri.EscapeDataString(query.Value ?? "");
                 }
 
                 req = req.TrimEnd('/') + queryParams;

@@ -10,7 +10,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine.Networking
 {
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         internal static readonly HttpClient sClient = new HttpClient(new HttpClientHandler() { UseCookies = false });
 
@@ -48,6 +48,13 @@ namespace UnityEngine.Networking
         {
             mTask = Send();
             return new UnityWebRequestAsyncOperation(() => isDone);
+        }
+
+        /// <summary>Lets go of the handlers, whose native memory Unity frees here.</summary>
+        public void Dispose()
+        {
+            uploadHandler = null;
+            downloadHandler = null;
         }
 
         private async Task Send()
