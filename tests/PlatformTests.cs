@@ -80,7 +80,7 @@ namespace LorreVia.Tests
             Assert.Equal("ALERT|Sure?||double", Texts(alert));
             alert.OnClickCancel();
             Assert.False(AlertDialouge.IsActive);
-            Assert.Equal(new[] { "cancel Click_Ok" }, mActions);
+            Assert.Equal(new[] { "cancel Click_Cancel" }, mActions);
 
             alert = AlertDialouge.ShowError("", action => mActions.Add("error ok"));
             Assert.Equal("ALERT|Error Processing Please Try Again|single|", Texts(alert));
@@ -90,7 +90,7 @@ namespace LorreVia.Tests
             AlertDialouge.Show(new AlertData() { Type = AlertType.Info, Message = "Saved" });
             Assert.Equal("ALERT|Saved|single|", Texts(alert));
             alert.OnClickCancel();
-            Assert.Equal(new[] { "cancel Click_Ok", "error ok", "info cancel" }, mActions);
+            Assert.Equal(new[] { "cancel Click_Cancel", "error ok", "info cancel" }, mActions);
             Assert.True(AlertDialouge.Instance == null);
         }
 

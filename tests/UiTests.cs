@@ -196,7 +196,7 @@ namespace LorreVia.Tests
             Assert.Equal("ann@mail.test", email.GetText());
             AssertInput(email, "ann@", false, "Please Enter Valid Email Id");
             Assert.Equal("", email.GetText());
-            AssertInput(email, "", false, "Please Enter Valid Email Id");
+            AssertInput(email, "", false, "Please Enter Email Id");
             email._Text = null;
             Assert.False(email.IsValidInput);
             Assert.Equal("Please Enter Email Id", email._ErrorText._ErrorText.text);
@@ -362,7 +362,7 @@ namespace LorreVia.Tests
             window.OnLoadComplete();
             window.Choose("buy");
             window.Hide();
-            Assert.Equal(new[] { "buy", null }, actions);
+            Assert.Equal(new[] { "buy", "buy" }, actions);
             Assert.Equal(new[] { "show", "act buy", "hide buy" }, callbacks);
 
             window.SetData("2 items");

@@ -177,7 +177,7 @@ namespace LorreVia.Platform
 
             if(mCancelAction != null)
             {
-                mCancelAction(AlertActionType.Click_Ok);
+                mCancelAction(AlertActionType.Click_Cancel);
             }
         }
 

@@ -9,7 +9,8 @@ namespace LorreVia.Platform
 
     public enum AlertActionType
     {
-        Click_Ok
+        Click_Ok,
+        Click_Cancel
     }
 
     public delegate void OnAlertAction(AlertActionType action);

@@ -35,7 +35,7 @@ namespace LorreVia.Platform
 
         public IEnumerator ProcessLoadView(ViewId newView, object data)
         {
-            if (mProcessingView == null)
+            if (mProcessingView == null && newView != null)
             {
                 mProcessingView = newView;
 

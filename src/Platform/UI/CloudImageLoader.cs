@@ -53,7 +53,8 @@ namespace LorreVia.Platform.UI
 
         protected virtual IEnumerator GetAsset()
         {
-            UnityWebRequest www = UnityWebRequestTexture.GetTexture(mImageUrl);
+            string url = mImageUrl;
+            UnityWebRequest www = UnityWebRequestTexture.GetTexture(url);
             yield return www.SendWebRequest();
 
             if (www.isDone)
@@ -61,7 +62,7 @@ namespace LorreVia.Platform.UI
                 Coroutine<Texture2D> routine = this.StartCoroutine<Texture2D>(GetTextureFromResponse(www));
                 yield return routine.mCoroutine;
 
-                if (routine.Exception == null && routine.Value !=  null)
+                if (routine.Exception == null && routine.Value !=  null && url == mImageUrl)
                 {
                     RenderImageToComponent(routine.Value);
                 }
@@ -71,6 +72,7 @@ namespace LorreVia.Platform.UI
                     Debug.Log("Download Ex : " + routine.Exception.ToString() + " For Image : " + mImageUrl);
                 }
             }
+            www.Dispose();
         }
 
         protected virtual IEnumerator GetTextureFromResponse(UnityWebRequest www)

@@ -48,7 +48,7 @@ namespace LorreVia.Platform.UI
                 if (_Text != null && _ConfirmPassword != null)
                 {
                     mInputText = _Text.text.TrimEnd();
-                    mConfirmPassword = _ConfirmPassword.text.Trim();
+                    mConfirmPassword = _ConfirmPassword.text.TrimEnd();
 
                     if (!mInputText.Equals(mConfirmPassword))
                     {
@@ -74,7 +74,7 @@ namespace LorreVia.Platform.UI
                         {
                             if (_ErrorText != null)
                             {
-                                _ErrorText.Fill(INVALID_INPUT_ERROR_TEXT);
+                                _ErrorText.Fill(string.IsNullOrEmpty(mInputText) ? NO_INPUT_ERROR_TEXT : INVALID_INPUT_ERROR_TEXT);
                             }
                         }
 

@@ -28,6 +28,7 @@ namespace LorreVia.Platform.UI
             if (_DropDown != null)
             {
                 mItems = options;
+                mSelectedIndex = 0;
                 _DropDown.options = new List<Dropdown.OptionData>() { new Dropdown.OptionData() { text = defaultText } };
 
                 foreach (T item in options)

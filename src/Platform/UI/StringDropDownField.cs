@@ -26,6 +26,7 @@ namespace LorreVia.Platform.UI
             if (_DropDown != null)
             {
                 mItems = new List<Dropdown.OptionData>();
+                mSelectedIndex = 0;
                 mItems.Add(new Dropdown.OptionData() { text = defaultText });
 
                 foreach (string item in options)

@@ -49,7 +49,7 @@ namespace LorreVia.Platform.UI
                     {
                         if (_ErrorText != null)
                         {
-                            _ErrorText.Fill(INVALID_INPUT_ERROR_TEXT);
+                            _ErrorText.Fill(string.IsNullOrEmpty(mInputText) ? NO_INPUT_ERROR_TEXT : INVALID_INPUT_ERROR_TEXT);
                         }
                     }
 

@@ -148,7 +148,7 @@ namespace LorreVia.Platform.UI
 
             if (mHandlerRef != null)
             {
-                mHandlerRef.OnWindowHide(default(ACTION));
+                mHandlerRef.OnWindowHide(mUserAction);
             }
         }
     }
